@@ -77,5 +77,14 @@ namespace LCCoreLib
         public virtual extern void ShowSettingDialog([In, ComAliasName("stdole.OLE_HANDLE")] int hParentWnd);
         [DispId(0x2f), MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Struct)]
         public virtual extern object GetCurrentPreviewImage();
+        public virtual extern event _ILCCaptureDeviceEvents_OnExecCaptureActionEventHandler OnExecCaptureAction;
+        public virtual extern event _ILCCaptureDeviceEvents_OnChangeStatusEventHandler OnChangeStatus;
+        public virtual extern event _ILCCaptureDeviceEvents_OnErrorEventHandler OnError;
+        public virtual extern event _ILCCaptureDeviceEvents_OnChangeConfigEventHandler OnChangeConfig;
+        public virtual extern event _ILCCaptureDeviceEvents_OnDetectedMotionEventHandler OnDetectedMotion;
+        public virtual extern event _ILCCaptureDeviceEvents_OnStartRecEventHandler OnStartRec;
+        public virtual extern event _ILCCaptureDeviceEvents_OnEndRecEventHandler OnEndRec;
+        public virtual extern event _ILCCaptureDeviceEvents_OnChangeVideoSizeEventHandler OnChangeVideoSize;
+        public virtual extern event _ILCCaptureDeviceEvents_OnCreatedRecFileEventHandler OnCreatedRecFile;
     }
 }

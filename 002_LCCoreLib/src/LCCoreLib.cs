@@ -66,6 +66,20 @@ namespace LCCoreLib
     [ComVisible(false)]
     public delegate void _ILCCaptureDeviceEvents_OnStartRecEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object pDevice);
 
+    [ComVisible(false), ComEventInterface(typeof(_ILCCaptureDeviceEvents), typeof(_ILCCaptureDeviceEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden)]
+    public interface _ILCCaptureDeviceEvents_Event
+    {
+        event _ILCCaptureDeviceEvents_OnExecCaptureActionEventHandler OnExecCaptureAction;
+        event _ILCCaptureDeviceEvents_OnChangeStatusEventHandler OnChangeStatus;
+        event _ILCCaptureDeviceEvents_OnErrorEventHandler OnError;
+        event _ILCCaptureDeviceEvents_OnChangeConfigEventHandler OnChangeConfig;
+        event _ILCCaptureDeviceEvents_OnDetectedMotionEventHandler OnDetectedMotion;
+        event _ILCCaptureDeviceEvents_OnStartRecEventHandler OnStartRec;
+        event _ILCCaptureDeviceEvents_OnEndRecEventHandler OnEndRec;
+        event _ILCCaptureDeviceEvents_OnChangeVideoSizeEventHandler OnChangeVideoSize;
+        event _ILCCaptureDeviceEvents_OnCreatedRecFileEventHandler OnCreatedRecFile;
+    }
+
     [ComImport, Guid("988C3D98-5B2C-4E9C-9372-C77E46F24F06"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _ILCCaptureManagerEvents
     {
@@ -90,6 +104,15 @@ namespace LCCoreLib
 
     [ComVisible(false)]
     public delegate void _ILCCaptureManagerEvents_OnSaveEventHandler();
+
+    [ComVisible(false), ComEventInterface(typeof(_ILCCaptureManagerEvents), typeof(_ILCCaptureManagerEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden)]
+    public interface _ILCCaptureManagerEvents_Event
+    {
+        event _ILCCaptureManagerEvents_OnAddDeviceEventHandler OnAddDevice;
+        event _ILCCaptureManagerEvents_OnDelDeviceEventHandler OnDelDevice;
+        event _ILCCaptureManagerEvents_OnLoadEventHandler OnLoad;
+        event _ILCCaptureManagerEvents_OnSaveEventHandler OnSave;
+    }
 
     [StructLayout(LayoutKind.Sequential, Pack=4)]
     public struct _FILETIME
@@ -188,6 +211,16 @@ namespace LCCoreLib
         public uint reserved;
     }
 
+    [ComImport, Guid("FC1CE34E-50EB-44FD-B61C-F7DDB2E83281"), CoClass(typeof(LCCaptureDeviceClass))]
+    public interface LCCaptureDevice : ILCCaptureDevice, _ILCCaptureDeviceEvents_Event
+    {
+    }
+
+    [ComImport, Guid("5AA36BCD-830B-40D6-B378-EC68DF262431"), CoClass(typeof(LCCaptureManagerClass))]
+    public interface LCCaptureManager : ILCCaptureManager, _ILCCaptureManagerEvents_Event
+    {
+    }
+
     [ComImport, Guid("C9A15C35-9E73-47F8-87BD-C5155D3616F6"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), ComSourceInterfaces("LCCoreLib._ILCCaptureManagerEvents\0\0")]
     public class LCCaptureManagerClass : ILCCaptureManager, LCCaptureManager, _ILCCaptureManagerEvents_Event
     {
@@ -214,5 +247,9 @@ namespace LCCoreLib
         public virtual extern void ShowAddNewDeviceDialog([In, ComAliasName("stdole.OLE_HANDLE")] int hParentWnd);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(12)]
         public virtual extern void ShowSystemSettingDialog([In, ComAliasName("stdole.OLE_HANDLE")] int hParentWnd);
+        public virtual extern event _ILCCaptureManagerEvents_OnAddDeviceEventHandler OnAddDevice;
+        public virtual extern event _ILCCaptureManagerEvents_OnDelDeviceEventHandler OnDelDevice;
+        public virtual extern event _ILCCaptureManagerEvents_OnLoadEventHandler OnLoad;
+        public virtual extern event _ILCCaptureManagerEvents_OnSaveEventHandler OnSave;
     }
 }

@@ -20,7 +20,7 @@ namespace LCCoreLib
     /// Implements the add and remove accessors of the event interface for all eight events, with
     /// one pair per event that differs only in which delegate slot of the sink helper it uses.
     /// </summary>
-    internal sealed class _ILCCaptureDeviceEvents_EventProvider : _ILCCaptureDeviceEvents_Event, System.IDisposable
+    internal sealed partial class _ILCCaptureDeviceEvents_EventProvider : _ILCCaptureDeviceEvents_Event, System.IDisposable
     {
         /// <summary>
         /// Set only by the constructor and used only by Init to look up the connection point. It is
