@@ -2,6 +2,7 @@
  * Stand-in for the connection point of a native COM event source, which this machine lacks. It is
  * the source's IConnectionPointContainer and IConnectionPoint for one outgoing interface TSink:
  * Advise hands out cookies, Unadvise drops one, and Raise calls every advised sink through TSink.
+ * The stand-in engine objects derive from it, as a native source is its own container.
  */
 using System;
 using System.Collections.Generic;
@@ -11,7 +12,7 @@ using System.Runtime.InteropServices.ComTypes;
 
 namespace Stubs
 {
-    public sealed class ConnectionPoint<TSink> : IConnectionPointContainer, IConnectionPoint where TSink : class
+    public class ConnectionPoint<TSink> : IConnectionPointContainer, IConnectionPoint where TSink : class
     {
         /// <summary>CONNECT_E_NOCONNECTION: the container has no point for the asked interface.</summary>
         private const int NoConnection = unchecked((int)0x80040200);
