@@ -40,7 +40,8 @@ namespace LC3DPreviewLib
         public void Dispose()
         {
             this.Finalize();
-            // Keeps the garbage collector from running the same cleanup a second time.
+            // Finalize is the provider's own cleanup method, not a destructor, so the garbage
+            // collector never runs it; there is no second run to suppress.
             System.GC.SuppressFinalize(this);
         }
     }

@@ -371,7 +371,7 @@ namespace LCCoreLib {
         {
             // Runs the provider's Finalize cleanup directly.
             Finalize();
-            // Suppressing finalization keeps the garbage collector from running the same cleanup a
+            // Finalize is not a destructor, so the garbage collector never runs the same cleanup a
             // second time.
             GC.SuppressFinalize(this);
         }

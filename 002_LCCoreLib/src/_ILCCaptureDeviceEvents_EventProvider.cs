@@ -711,8 +711,8 @@ namespace LCCoreLib
 
         public void Dispose()
         {
-            // Calls Finalize directly, then GC.SuppressFinalize stops the runtime from calling the
-            // finalizer a second time for this instance.
+            // Calls Finalize directly; it is the provider's own cleanup method, not a destructor, so
+            // the runtime never calls it a second time.
             Finalize();
 
             GC.SuppressFinalize(this);
