@@ -36,7 +36,7 @@ namespace LCCoreLib
         [MethodImpl(MethodImplOptions.InternalCall), DispId(8)]
         void OnChangeVideoSize([In, MarshalAs(UnmanagedType.IDispatch)] object pDevice, [In] int lWidth, [In] int lHeight);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(9)]
-        void OnCreatedRecFile([In, MarshalAs(UnmanagedType.IDispatch)] object pDevice, [In, MarshalAs(UnmanagedType.BStr)] string strFilePah);
+        void OnCreatedRecFile([In, MarshalAs(UnmanagedType.IDispatch)] object pDevice, [In, MarshalAs(UnmanagedType.BStr)] string strFilePath);
     }
 
     [ComVisible(false)]
@@ -49,7 +49,7 @@ namespace LCCoreLib
     public delegate void _ILCCaptureDeviceEvents_OnChangeVideoSizeEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object pDevice, [In] int lWidth, [In] int lHeight);
 
     [ComVisible(false)]
-    public delegate void _ILCCaptureDeviceEvents_OnCreatedRecFileEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object pDevice, [In, MarshalAs(UnmanagedType.BStr)] string strFilePah);
+    public delegate void _ILCCaptureDeviceEvents_OnCreatedRecFileEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object pDevice, [In, MarshalAs(UnmanagedType.BStr)] string strFilePath);
 
     [ComVisible(false)]
     public delegate void _ILCCaptureDeviceEvents_OnDetectedMotionEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object pDevice, [In] DateTime DetectedTime);

@@ -38,8 +38,8 @@ namespace LCCoreLib {
         public int m_dwCookie = 0;
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureManagerEvents.OnAddDevice event. </summary>
-        /// <param name="a">Argument a.</param>
-        public void OnAddDevice(object a)
+        /// <param name="pDevice">The device that was added.</param>
+        public void OnAddDevice(object pDevice)
         {
             // Each sink is advised for the whole event interface, so the source calls every method
             // on every sink. Only a sink created by add_OnAddDevice has this delegate set, and all
@@ -48,20 +48,20 @@ namespace LCCoreLib {
             {
                 // The argument is passed through unchanged. Two subscribed handlers mean two
                 // sinks, so the source calls this method once per sink.
-                m_OnAddDeviceDelegate(a);
+                m_OnAddDeviceDelegate(pDevice);
             }
         }
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureManagerEvents.OnDelDevice event. </summary>
-        /// <param name="a">Argument a.</param>
-        /// <param name="b">Argument b.</param>
-        public void OnDelDevice(int a, object b)
+        /// <param name="DeviceIndex">The index the device had in the list.</param>
+        /// <param name="pDevice">The device that was removed.</param>
+        public void OnDelDevice(int DeviceIndex, object pDevice)
         {
             // Sinks made for other events leave this field null, so the check keeps an OnDelDevice
             // callback from failing on them.
             if (m_OnDelDeviceDelegate != null)
             {
-                m_OnDelDeviceDelegate(a, b);
+                m_OnDelDeviceDelegate(DeviceIndex, pDevice);
             }
         }
         
@@ -416,10 +416,10 @@ namespace LCCoreLib {
         public int m_dwCookie = 0;
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureDeviceEvents.OnExecCaptureAction event. </summary>
-        /// <param name="a">Argument a.</param>
-        /// <param name="b">Argument b.</param>
-        /// <param name="c">Argument c.</param>
-        public void OnExecCaptureAction(object a, System.DateTime b, int c)
+        /// <param name="pDevice">The device that ran the action.</param>
+        /// <param name="ActionTime">When the action ran.</param>
+        /// <param name="Trigger">What caused the action, an ActionTrigger value.</param>
+        public void OnExecCaptureAction(object pDevice, System.DateTime ActionTime, int Trigger)
         {
             // Device sinks follow the same pattern as the manager sink: a sink made for one device
             // event has only that delegate set, and calls for any other method return here at
@@ -428,107 +428,107 @@ namespace LCCoreLib {
             {
                 // The object, timestamp and integer are forwarded exactly as the source supplied
                 // them.
-                m_OnExecCaptureActionDelegate(a, b, c);
+                m_OnExecCaptureActionDelegate(pDevice, ActionTime, Trigger);
             }
         }
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureDeviceEvents.OnChangeStatus event. </summary>
-        /// <param name="a">Argument a.</param>
-        /// <param name="b">Argument b.</param>
-        public void OnChangeStatus(object a, int b)
+        /// <param name="pDevice">The device whose status changed.</param>
+        /// <param name="Status">The new status, a combination of Status values.</param>
+        public void OnChangeStatus(object pDevice, int Status)
         {
             // Only a sink holding an OnChangeStatus handler forwards the object and its integer
             // status value.
             if (m_OnChangeStatusDelegate != null)
             {
-                m_OnChangeStatusDelegate(a, b);
+                m_OnChangeStatusDelegate(pDevice, Status);
             }
         }
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureDeviceEvents.OnError event. </summary>
-        /// <param name="a">Argument a.</param>
-        /// <param name="b">Argument b.</param>
-        /// <param name="c">Argument c.</param>
-        public void OnError(object a, int b, int c)
+        /// <param name="pDevice">The device that failed.</param>
+        /// <param name="ErrCode">The error, an ErrorCode value.</param>
+        /// <param name="Parameter">A value that goes with the error.</param>
+        public void OnError(object pDevice, int ErrCode, int Parameter)
         {
             // Both integers reach the handler in the order the source passed them.
             if (m_OnErrorDelegate != null)
             {
-                m_OnErrorDelegate(a, b, c);
+                m_OnErrorDelegate(pDevice, ErrCode, Parameter);
             }
         }
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureDeviceEvents.OnChangeConfig event. </summary>
-        /// <param name="a">Argument a.</param>
-        /// <param name="b">Argument b.</param>
-        public void OnChangeConfig(object a, int b)
+        /// <param name="pDevice">The device whose configuration changed.</param>
+        /// <param name="ConfigType">The areas changed, a combination of ConfigType values.</param>
+        public void OnChangeConfig(object pDevice, int ConfigType)
         {
             // A null delegate means the sink was made for another device event, and the
             // configuration change is ignored here.
             if (m_OnChangeConfigDelegate != null)
             {
-                m_OnChangeConfigDelegate(a, b);
+                m_OnChangeConfigDelegate(pDevice, ConfigType);
             }
         }
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureDeviceEvents.OnDetectedMotion event. </summary>
-        /// <param name="a">Argument a.</param>
-        /// <param name="b">Argument b.</param>
-        public void OnDetectedMotion(object a, System.DateTime b)
+        /// <param name="pDevice">The device that detected motion.</param>
+        /// <param name="DetectedTime">When the motion was detected.</param>
+        public void OnDetectedMotion(object pDevice, System.DateTime DetectedTime)
         {
             // The timestamp is passed on as the source supplied it, with no conversion.
             if (m_OnDetectedMotionDelegate != null)
             {
-                m_OnDetectedMotionDelegate(a, b);
+                m_OnDetectedMotionDelegate(pDevice, DetectedTime);
             }
         }
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureDeviceEvents.OnStartRec event. </summary>
-        /// <param name="a">Argument a.</param>
-        public void OnStartRec(object a)
+        /// <param name="pDevice">The device that started recording.</param>
+        public void OnStartRec(object pDevice)
         {
             // A one-argument callback; only the sink holding an OnStartRec handler reacts.
             if (m_OnStartRecDelegate != null)
             {
-                m_OnStartRecDelegate(a);
+                m_OnStartRecDelegate(pDevice);
             }
         }
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureDeviceEvents.OnEndRec event. </summary>
-        /// <param name="a">Argument a.</param>
-        public void OnEndRec(object a)
+        /// <param name="pDevice">The device that stopped recording.</param>
+        public void OnEndRec(object pDevice)
         {
             // A one-argument callback; only the sink holding an OnEndRec handler reacts.
             if (m_OnEndRecDelegate != null)
             {
-                m_OnEndRecDelegate(a);
+                m_OnEndRecDelegate(pDevice);
             }
         }
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureDeviceEvents.OnChangeVideoSize event. </summary>
-        /// <param name="a">Argument a.</param>
-        /// <param name="b">Argument b.</param>
-        /// <param name="c">Argument c.</param>
-        public void OnChangeVideoSize(object a, int b, int c)
+        /// <param name="pDevice">The device whose video size changed.</param>
+        /// <param name="lWidth">The new width.</param>
+        /// <param name="lHeight">The new height.</param>
+        public void OnChangeVideoSize(object pDevice, int lWidth, int lHeight)
         {
             // The two integers are passed through in the source's order, without checks on their
             // values.
             if (m_OnChangeVideoSizeDelegate != null)
             {
-                m_OnChangeVideoSizeDelegate(a, b, c);
+                m_OnChangeVideoSizeDelegate(pDevice, lWidth, lHeight);
             }
         }
         
         /// <summary>Wraps the method defined by the managed event sink for the ILCCaptureDeviceEvents.OnCreatedRecFile event. </summary>
-        /// <param name="a">Argument a.</param>
-        /// <param name="b">Argument b.</param>
-        public void OnCreatedRecFile(object a, string b)
+        /// <param name="pDevice">The device that is recording.</param>
+        /// <param name="strFilePath">The path of the new recording file.</param>
+        public void OnCreatedRecFile(object pDevice, string strFilePath)
         {
             // The string is handed to the handler as received, including null if the source sends
             // none.
             if (m_OnCreatedRecFileDelegate != null)
             {
-                m_OnCreatedRecFileDelegate(a, b);
+                m_OnCreatedRecFileDelegate(pDevice, strFilePath);
             }
         }
         
