@@ -23,8 +23,8 @@ namespace LC3DPreviewLib
         {
             System.Runtime.InteropServices.ComTypes.IConnectionPoint pConnectionPoint = null;
             System.Guid g = new System.Guid(new byte[] { 250, 71, 132, 82, 160, 35, 129, 67, 191, 113, 108, 79, 163, 187, 226, 114 });
-           m_ConnectionPointContainer.FindConnectionPoint(ref(g), out(pConnectionPoint));
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pConnectionPoint));
+            m_ConnectionPointContainer.FindConnectionPoint(ref g, out pConnectionPoint);
+            m_ConnectionPoint = pConnectionPoint;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         

@@ -17,7 +17,7 @@ namespace LCCoreLib
 {
 
     /// <summary>
-    /// Implements the add and remove accessors of the event interface for all eight events, with
+    /// Implements the add and remove accessors of the event interface for all nine events, with
     /// one pair per event that differs only in which delegate slot of the sink helper it uses.
     /// </summary>
     internal sealed partial class _ILCCaptureDeviceEvents_EventProvider : _ILCCaptureDeviceEvents_Event, System.IDisposable
@@ -53,7 +53,7 @@ namespace LCCoreLib
             // m_ConnectionPoint stays null and the helper list is left as it was, so the next add
             // retries the lookup.
             m_ConnectionPointContainer.FindConnectionPoint(ref aMyGUID, out aConnectionPoint);
-            this.m_ConnectionPoint = (IConnectionPoint)aConnectionPoint;
+            this.m_ConnectionPoint = aConnectionPoint;
             // Creating the list here rather than in the constructor keeps it in step with the
             // connection point, because both are cleared together when the last helper is removed.
             this.m_aEventSinkHelpers = new ArrayList();
