@@ -8,7 +8,7 @@ using Stubs;
 
 namespace Tests
 {
-    /// <summary>D1–D9: what a device's calls bring to its handlers and through its streams.</summary>
+    /// <summary>What a device's calls bring to its handlers and through its streams.</summary>
     public class DeviceTests
     {
         private readonly LCCaptureDevice device = new CaptureDevice();

@@ -5,7 +5,7 @@ using Stubs;
 
 namespace Tests
 {
-    /// <summary>E1: handlers on both event interfaces, through the providers as the runtime creates them.</summary>
+    /// <summary>Handlers on both event interfaces, through the providers as the runtime creates them.</summary>
     public class EventProviderTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Stubs;
 
 namespace Tests
 {
-    /// <summary>M1–M3: the device list, saving it, and loading it in a new manager.</summary>
+    /// <summary>The device list, saving it, and loading it in a new manager.</summary>
     public class ManagerTests
     {
         private readonly string settings = Path.Combine(Directory.CreateTempSubdirectory().FullName, "devices.xml");
